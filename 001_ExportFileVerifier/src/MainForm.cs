@@ -752,27 +752,27 @@ namespace ExportFileVerifier
                         ChangeListViewStatus(item, ListViewStatus.Succeeded);
                         break;
                     // Both integrity failures show the same status to the user.
-                    case MP4VerifyResult.NG_NOTIFYDATA:
-                    case MP4VerifyResult.NG_SERIALIZEDATA:
+                    case MP4VerifyResult.SignError:
+                    case MP4VerifyResult.CertError:
                         ChangeListViewStatus(item, ListViewStatus.IntegrityCheckError);
                         ret = false;
                         break;
                     // Canceled, NotSupported and NotApplicable leave ret as true, so they are not
                     // counted as failures in the summary. Only Error-emphasis results count.
-                    case MP4VerifyResult.CANCEL:
+                    case MP4VerifyResult.CancelError:
                         ChangeListViewStatus(item, ListViewStatus.Canceled);
                         break;
-                    case MP4VerifyResult.NOTSUPPORT:
+                    case MP4VerifyResult.NotSupportedFileError:
                         ChangeListViewStatus(item, ListViewStatus.NotSupportedFileFormat);
                         break;
-                    case MP4VerifyResult.NON_APPLICABLE:
+                    case MP4VerifyResult.RestoredFileError:
                         ChangeListViewStatus(item, ListViewStatus.NotApplicableToRestoredFile);
                         break;
-                    case MP4VerifyResult.ANALYZE_FAILED:
+                    case MP4VerifyResult.AnalyzeError:
                         ChangeListViewStatus(item, ListViewStatus.AnalyzeError);
                         ret = false;
                         break;
-                    case MP4VerifyResult.NG_FILEREAD:
+                    case MP4VerifyResult.UnknownError:
                     default:
                         ChangeListViewStatus(item, ListViewStatus.Error);
                         ret = false;

@@ -78,13 +78,13 @@ namespace ExportFileVerifier
                 logSettings.LoadSettings(settingFile);
 
                 ExportFileVerifier.Log.OutputLevel = logSettings.AppLogLevel;
-                if (ExportFileVerifier.Log.OutputLevel != ExportFileVerifier.LogLevel.None)
+                if (ExportFileVerifier.Log.OutputLevel != ExportFileVerifier.LogLevel.NONE)
                 {
                     ExportFileVerifier.Log.TabCount = 0;
                 }
 
                 MP4VerifyLib.Liblog.OutputLevel = logSettings.LibLogLevel;
-                if (MP4VerifyLib.Liblog.OutputLevel != MP4VerifyLib.LiblogLevel.LogLevel_NONE)
+                if (MP4VerifyLib.Liblog.OutputLevel != MP4VerifyLib.LiblogLevel.NONE)
                 {
                     MP4VerifyLib.Liblog.TabCount = 0;
                 }

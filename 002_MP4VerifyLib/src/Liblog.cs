@@ -5,13 +5,6 @@ namespace MP4VerifyLib
 	using System.Threading;
 	using System.Security.Permissions;
 
-	/// <summary>
-	/// Logイベントハンドラ
-	/// </summary>
-	/// <param name="level">log level</param>
-	/// <param name="logmsg">log message</param>
-	public delegate void LiblogEventHandler(LiblogLevel level, string logmsg);
-
 	[PermissionSet(SecurityAction.LinkDemand, Name="FullTrust")]
 	public sealed class Liblog
 	{

@@ -162,7 +162,7 @@ namespace MP4VerifyLib
         {
             if ( fs != null && box != null )
             {
-                long nextpos = box.FileStartPosition + box.MaxBoxSize;
+                long nextpos = box.FileStartPosition + (long)box.MaxBoxSize;
                 if ( nextpos >= fs.Length )
                 {
                     // はじめフッタを読み飛ばそうとしてやめれるようにする

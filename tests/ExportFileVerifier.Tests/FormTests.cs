@@ -1,0 +1,88 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace ExportFileVerifier.Tests
+{
+    public class FormTests
+    {
+        public FormTests()
+        {
+            MultiLanguage.LoadWords();
+        }
+
+        internal static Control Find(Form form, string name)
+        {
+            return form.Controls.Find(name, true).Single();
+        }
+
+        [Fact]
+        public void MainFormShowsTitleIconButtonsAndColumns()
+        {
+            using (MainForm form = new MainForm())
+            {
+                Assert.Equal("MP4 Integrity Verifier", form.Text);
+                Assert.NotNull(form.Icon);
+                Assert.Equal("Open", Find(form, "button_OpenDir").Text);
+                Assert.Equal("Verify", Find(form, "button_Verify").Text);
+                Assert.False(Find(form, "button_Verify").Enabled);
+                Assert.Equal("Help", Find(form, "button_Help").Text);
+                ListView list = (ListView)Find(form, "listView1");
+                Assert.Equal(new[] { "No", "Status", "Filename" }, list.Columns.Cast<ColumnHeader>().Select(c => c.Text));
+            }
+        }
+
+        [Fact]
+        public void AboutBoxShowsIconTitleVersionAndCopyright()
+        {
+            using (VersionForm form = new VersionForm())
+            {
+                Assert.Equal("About the MP4 Integrity Verifier", form.Text);
+                Assert.Equal("1.1.0.0", Find(form, "label_VersionValue").Text);
+                Assert.Equal("(C) Northwind Imaging Co., Ltd. 2022", Find(form, "label_Copyright").Text);
+                Assert.NotNull(((PictureBox)Find(form, "pictureBox_Icon")).Image);
+            }
+        }
+
+        [Fact]
+        public void OpenListsMp4FilesOfNestedFoldersAsNumberedReadyRows()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(Path.Combine(dir, "a", "b"));
+            string[] mp4s = { Path.Combine(dir, "top.mp4"), Path.Combine(dir, "a", "mid.mp4"), Path.Combine(dir, "a", "b", "deep.mp4") };
+            foreach (string file in mp4s)
+            {
+                File.WriteAllText(file, string.Empty);
+            }
+            File.WriteAllText(Path.Combine(dir, "a", "notes.txt"), string.Empty);
+            try
+            {
+                using (MainForm main = new MainForm())
+                using (SearchMP4Form search = new SearchMP4Form())
+                {
+                    // Joined as MainForm.button_OpenDir_Click joins them, without the folder dialog.
+                    MethodInfo handler = typeof(MainForm).GetMethod("mp4form_DiscoverMP4Event", BindingFlags.Instance | BindingFlags.NonPublic);
+                    search.BaseDir = dir;
+                    search.DiscoverMP4Event += (DiscoverMP4EventHandler)Delegate.CreateDelegate(typeof(DiscoverMP4EventHandler), main, handler);
+                    Assert.Equal(DialogResult.OK, search.ShowDialog());
+
+                    ListView list = (ListView)Find(main, "listView1");
+                    Assert.Equal(new[] { "1", "2", "3" }, list.Items.Cast<ListViewItem>().Select(i => i.Text));
+                    Assert.All(list.Items.Cast<ListViewItem>(), i => Assert.Equal("Ready", i.SubItems[1].Text));
+                    Assert.Equal(mp4s.OrderBy(f => f), list.Items.Cast<ListViewItem>().Select(i => i.SubItems[2].Text).OrderBy(f => f));
+                    Assert.True(Find(main, "button_Verify").Enabled);
+                }
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+    }
+}
