@@ -181,7 +181,7 @@ namespace MP4VerifyLib
                         if (_suep != null) { throw new System.ArgumentOutOfRangeException("[FullBox_meta:0003]second suep"); }
                         _suep = box as FullBox_suep;
                         break;
-                    case "garsavik":
+                    case "ipro":
                         // ダブっている場合はエラー
                         if (_garsavik != null) { throw new System.ArgumentOutOfRangeException("[FullBox_meta:0004]second garsavik"); }
                         _garsavik = box as FullBox_garsavik;

@@ -110,7 +110,7 @@ namespace MP4VerifyLib
                     ret = GetBoxDetails_suep( box, fs );
                     break;
 
-                case "garsavik":
+                case "ipro":
                     ret = GetBoxDetails_garsavik( box, fs );
                     break;
 

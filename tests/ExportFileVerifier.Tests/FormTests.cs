@@ -22,6 +22,11 @@ namespace ExportFileVerifier.Tests
             return form.Controls.Find(name, true).Single();
         }
 
+        private static object Call(MainForm form, string method, params object[] args)
+        {
+            return typeof(MainForm).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, args);
+        }
+
         [Fact]
         public void MainFormShowsTitleIconButtonsAndColumns()
         {
@@ -82,6 +87,31 @@ namespace ExportFileVerifier.Tests
             finally
             {
                 Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
+        public void VerifyMarksEachRowWithItsResultAndCountsOnlyErrors()
+        {
+            Samples samples = new Samples();
+            string intact = samples.Export();
+            string changed = samples.ExportWithOneByteChanged();
+            string restored = samples.Export("--restore-status 1");
+            string zeros = intact + ".bin";
+            File.WriteAllBytes(zeros, new byte[64]);
+            using (MainForm main = new MainForm())
+            {
+                Call(main, "mp4form_DiscoverMP4Event", this, new DiscoverMP4EventArgs(new[] { intact, changed, restored, zeros }));
+                // The certificate set as GetCertificate leaves it after the dialog.
+                MP4VerifyLib.MP4Verifier verifier = (MP4VerifyLib.MP4Verifier)typeof(MainForm).GetField("_verifier", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(main);
+                verifier.AddCertDic(samples.Certificate);
+                verifier.IsVerifyCert = true;
+
+                ListViewItem[] rows = ((ListView)Find(main, "listView1")).Items.Cast<ListViewItem>().ToArray();
+                bool[] passed = rows.Select(row => (bool)Call(main, "VerifyMP4", row)).ToArray();
+
+                Assert.Equal(new[] { "No Falsification", "Corrupted", "N/A", "Analysis Error" }, rows.Select(row => row.SubItems[1].Text));
+                Assert.Equal(new[] { true, false, true, false }, passed);
             }
         }
     }
