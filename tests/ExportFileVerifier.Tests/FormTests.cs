@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -22,7 +21,7 @@ namespace ExportFileVerifier.Tests
             return form.Controls.Find(name, true).Single();
         }
 
-        private static object Call(MainForm form, string method, params object[] args)
+        internal static object Call(MainForm form, string method, params object[] args)
         {
             return typeof(MainForm).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, args);
         }

@@ -1,5 +1,4 @@
 using System.IO;
-using System.Reflection;
 using MP4VerifyLib;
 using Xunit;
 
@@ -41,7 +40,7 @@ namespace ExportFileVerifier.Tests
                 using (MainForm main = new MainForm())
                 {
                     // An invalid row logs an ERROR and the exception at DEBUG.
-                    typeof(MainForm).GetMethod("VerifyMP4", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(main, new object[] { null });
+                    FormTests.Call(main, "VerifyMP4", new object[] { null });
                     MP4Verifier verifier = new MP4Verifier();
                     verifier.AddCertDic(samples.Certificate);
                     verifier.ClearCertDic();
