@@ -222,6 +222,7 @@ namespace ExportFileVerifier
                     else
                     {
                         this.button_Verify.Text = MultiLanguage.MainForm_Button_Verify;
+                        this.button_Verify.Enabled = true;
                         this.button_OpenDir.Enabled = true;
                         this.isCancelVerify = true;
                     }
@@ -279,11 +280,13 @@ namespace ExportFileVerifier
             {
                 bool isTarget = false;
 
-                // While a run is active, the same button cancels. Passing false only resets the
-                // flag and the UI, and the worker notices on its next item.
+                // While a run is active, the same button cancels. Only the flag is set, and the
+                // button is disabled; the worker notices on its next item and restores the button
+                // when it stops, so no second run can start while this one still uses the verifier.
                 if (IsVerifying)
                 {
-                    ChangeVerifyButton(isTarget);
+                    this.isCancelVerify = true;
+                    this.button_Verify.Enabled = false;
                 }
                 else
                 {

@@ -113,5 +113,24 @@ namespace ExportFileVerifier.Tests
                 Assert.Equal(new[] { true, false, true, false }, passed);
             }
         }
+
+        [Fact]
+        public void CancelHoldsTheButtonUntilTheWorkerStops()
+        {
+            using (MainForm main = new MainForm())
+            {
+                Button verify = (Button)Find(main, "button_Verify");
+                Call(main, "ChangeVerifyButton", true);
+                Call(main, "button_Verify_Click", verify, EventArgs.Empty);
+
+                // No second run can start while the cancelled worker still uses the verifier.
+                Assert.Equal("Cancel", verify.Text);
+                Assert.False(verify.Enabled);
+
+                Call(main, "VerifyThread", new object[] { null });
+                Assert.Equal("Verify", verify.Text);
+                Assert.True(verify.Enabled);
+            }
+        }
     }
 }
