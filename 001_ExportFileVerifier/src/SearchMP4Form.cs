@@ -109,14 +109,27 @@ namespace ExportFileVerifier
                 Log.DebugLog_Exception(ex);
             }
 
-            if(this._isCancel)
+            // The result is set on the UI thread, so the modal loop sees it and closes at once.
+            MethodInvoker mi = new MethodInvoker(() =>
             {
-                this.DialogResult = DialogResult.Cancel;
+                if(this._isCancel)
+                {
+                    this.DialogResult = DialogResult.Cancel;
+                }
+                else
+                {
+                    this.DialogResult = DialogResult.OK;
+                }
+            });
+
+            if (this.InvokeRequired)
+            {
+                this.Invoke(mi);
             }
             else
             {
-                this.DialogResult = DialogResult.OK;
-            }     
+                mi.Invoke();
+            }
         }
 
         /// <summary>
@@ -277,7 +290,7 @@ namespace ExportFileVerifier
         {
             // PathEllipsis shortens long paths in the middle so they fit the box width.
             TextRenderer.DrawText(e.Graphics, this._searchDir, 
-                this.Font, e.ClipRectangle, SystemColors.WindowText, 
+                this.Font, this.pictureBox1.ClientRectangle, SystemColors.WindowText, 
                 TextFormatFlags.PathEllipsis);
         }
     }
