@@ -47,7 +47,8 @@ namespace ExportFileVerifier
             // Messages are dropped when nobody listens, or when the level's numeric value is above
             // OutputLevel, so a lower value means more severe and the comparison depends on the
             // enum order.
-            if ( ( m_LogEventHandler != null ) && ( (int)level <= (int)OutputLevel ) )
+            LogEventHandler logEventHandler = m_LogEventHandler;
+            if ( ( logEventHandler != null ) && ( (int)level <= (int)OutputLevel ) )
             {
                 StringBuilder strbld = new StringBuilder();
 
@@ -65,9 +66,9 @@ namespace ExportFileVerifier
 
                 String outputLogMsg = strbld.ToString();
 
-                // The handler is read from the static field with no copy and no lock, so the
-                // static members are not meant to be called from several threads at once.
-                m_LogEventHandler( level, outputLogMsg );
+                // The handler was copied above, so a handler removed on another thread cannot
+                // leave this call with null.
+                logEventHandler( level, outputLogMsg );
             }
         }
         //--------------------------------------------------------------------

@@ -242,12 +242,14 @@ namespace ExportFileVerifier
             try
             {
                 string basedir = string.Empty;
-                FolderBrowserDialog dlg = new FolderBrowserDialog();
-                dlg.Description = MultiLanguage.FolderBrowser_Description;
-                dlg.ShowNewFolderButton = false;
-                if (dlg.ShowDialog(this) == DialogResult.OK)
+                using (FolderBrowserDialog dlg = new FolderBrowserDialog())
                 {
-                    basedir = dlg.SelectedPath;
+                    dlg.Description = MultiLanguage.FolderBrowser_Description;
+                    dlg.ShowNewFolderButton = false;
+                    if (dlg.ShowDialog(this) == DialogResult.OK)
+                    {
+                        basedir = dlg.SelectedPath;
+                    }
                 }
                 if (string.IsNullOrEmpty(basedir) == false)
                 {

@@ -51,8 +51,10 @@ namespace ExportFileVerifier
         {
             // A 48x48 image is requested to match the picture box size. The icon picks its closest
             // stored size.
-            Icon icon = new Icon(Properties.Resources.app, new Size(48, 48)); 
-            this.pictureBox_Icon.Image = icon.ToBitmap();
+            using (Icon icon = new Icon(Properties.Resources.app, new Size(48, 48)))
+            {
+                this.pictureBox_Icon.Image = icon.ToBitmap();
+            }
         }
 
         private void linkLabel_MelbetecWeb_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)

@@ -47,9 +47,10 @@ namespace MP4VerifyLib
 		
 		private static void OnLogEvent(LiblogLevel level, string logmsg)
 		{
-			// _logevent is read twice, here and in the call below. A handler removed between the
-			// two reads on another thread can leave the call with null.
-			if (_logevent != null)
+			// _logevent is read once into a local, so a handler removed on another thread cannot
+			// leave the call below with null.
+			LiblogEventHandler logevent = _logevent;
+			if (logevent != null)
 			{
 				// Levels are compared as integers, and a message is sent only when its level value
 				// is at or below OutputLevel. The ALL default set in the static constructor is
@@ -70,7 +71,7 @@ namespace MP4VerifyLib
 
 					string outmsg = strLog.ToString();
 
-					_logevent(level, outmsg);
+					logevent(level, outmsg);
 				}
 			}
 		}
