@@ -49,9 +49,9 @@ namespace MP4VerifyLib
         public struct S_SHA256_CTX
         {
             [MarshalAs( UnmanagedType.ByValArray, SizeConst = ( 256 / 8 / sizeof( uint ) ) )]
-            public ulong[] Intermediate_Hash;        /* Message Digest */
-            public ulong Length_Low;            /* Message length in bits */
-            public ulong Length_High;            /* Message length in bits */
+            public uint[] Intermediate_Hash;        /* Message Digest */
+            public uint Length_Low;            /* Message length in bits */
+            public uint Length_High;            /* Message length in bits */
             public ushort Message_Block_Index;    /* Index into message block array   */
             [MarshalAs( UnmanagedType.ByValArray, SizeConst = (int)ALPS_SHA2Const.S_SHA256_Message_Block_Size )]
             public Byte[] Message_Block;       /* 512-bit message blocks */

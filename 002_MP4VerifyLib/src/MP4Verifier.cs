@@ -588,7 +588,7 @@ namespace MP4VerifyLib
                     fsize -= readlen;
                     inputlen += readlen;
 
-                    rtn = ALPSWrapper.s_sha256_update( ref crypto, indatabuf, (uint)( bufsize ) );
+                    rtn = ALPSWrapper.s_sha256_update( ref crypto, indatabuf, (uint)( readlen ) );
                     if ( rtn != 0 )
                     {
                         Liblog.FatalLog( "[MP4Verifier:0007]update hash error" );

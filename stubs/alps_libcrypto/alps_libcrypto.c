@@ -29,9 +29,9 @@ typedef struct {
 
 /* Same layout as ALPSWrapper.S_SHA256_CTX; the caller keeps it between calls. */
 typedef struct {
-    uint64_t Intermediate_Hash[8];
-    uint64_t Length_Low;
-    uint64_t Length_High;
+    uint32_t Intermediate_Hash[8];
+    uint32_t Length_Low;
+    uint32_t Length_High;
     uint16_t Message_Block_Index;
     uint8_t Message_Block[64];
     int32_t Computed;
