@@ -208,6 +208,9 @@ namespace MP4VerifyLib
 								"[Box:0003]Invalid readSize" );
 			// 今まで読み込んだサイズ
 			ulong	readpossize = (ulong)(_filereadposition - _filestartposition);
+			// A size smaller than the header already read is invalid, e.g. size 4.
+			if( MaxBoxSize < readpossize )
+				throw new ArgumentOutOfRangeException( "[Box:0001]Invalid size data" );
 			// 残りはboxサイズチェック
 			_remainSize = MaxBoxSize - readpossize;
 			// UUIDフラグが立っていたら
@@ -725,7 +728,8 @@ namespace MP4VerifyLib
 									"[Box:0013]{0} Readed max box size", title ) );
 				// boxの残りバイトサイズを超えたかどうか判定
 				if( RemainBoxSize < (ulong)value.Length )
-					needreadsize = (int)RemainBoxSize;
+					throw new ArgumentOutOfRangeException( string.Format(
+									"[Box:0013]{0} Readed max box size", title ) );
 				else
 					needreadsize = value.Length;
 			}
@@ -823,8 +827,8 @@ namespace MP4VerifyLib
 				fs.Seek( nowStreamPos+needreadsize, SeekOrigin.Begin );
 			}
 
-			// Empty when no NUL was found, because retString is only set on the NUL path.
-			return retString;
+			// Without a NUL, the text up to the box end is returned.
+			return retSb.ToString();
 		}
 		/// <summary>ushortタイプに変換</summary>
 		/// <param name="value">対象byte配列</param>

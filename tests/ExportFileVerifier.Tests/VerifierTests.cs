@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using System.Text;
 using MP4VerifyLib;
 using Xunit;
 
@@ -50,11 +51,33 @@ namespace ExportFileVerifier.Tests
         }
 
         [Fact]
-        public void FileOfZerosIsAnAnalyzeError()
+        public void FileOfZerosOrBoxSmallerThanItsHeaderIsAnAnalyzeError()
         {
             string zeros = _samples.Export() + ".bin";
             File.WriteAllBytes(zeros, new byte[64]);
+            string smallBox = zeros + ".small";
+            File.WriteAllBytes(smallBox, new byte[] { 0, 0, 0, 4, (byte)'f', (byte)'t', (byte)'y', (byte)'p', (byte)'i', (byte)'s', (byte)'o', (byte)'m' });
             Assert.Equal(MP4VerifyResult.AnalyzeError, Verifier(_samples).VerifyMP4(zeros));
+            Assert.Equal(MP4VerifyResult.AnalyzeError, Verifier(_samples).VerifyMP4(smallBox));
+        }
+
+        [Fact]
+        public void NameWithoutNulRunsToTheBoxEnd()
+        {
+            // A hdlr box (size, type, version and flags, pre_defined, handler_type, reserved) whose
+            // name ends with the box and has no NUL.
+            byte[] name = Encoding.ASCII.GetBytes("Export signature");
+            byte[] hdlr = new byte[32 + name.Length];
+            hdlr[3] = (byte)hdlr.Length;
+            Encoding.ASCII.GetBytes("hdlr").CopyTo(hdlr, 4);
+            Encoding.ASCII.GetBytes("meta").CopyTo(hdlr, 16);
+            name.CopyTo(hdlr, 32);
+            string file = Path.GetTempFileName();
+            File.WriteAllBytes(file, hdlr);
+
+            FullBox_hdlr box = (FullBox_hdlr)MP4Analyzer.AnalyzeMP4(file).BoxList.Single();
+            Assert.Equal("meta", box.HDLR_handler_type);
+            Assert.Equal("Export signature", box.HDLR_name);
         }
 
         [Fact]
