@@ -808,7 +808,6 @@ namespace MP4VerifyLib
 					needreadsize += zeroIndex + 1;
 					lastText = ConvertString( retByte, zeroIndex );
 					retSb.Append( lastText );
-					retString = retSb.ToString();
 					break;
 				}
 				else
@@ -828,7 +827,8 @@ namespace MP4VerifyLib
 			}
 
 			// Without a NUL, the text up to the box end is returned.
-			return retSb.ToString();
+			retString = retSb.ToString();
+			return retString;
 		}
 		/// <summary>ushortタイプに変換</summary>
 		/// <param name="value">対象byte配列</param>
