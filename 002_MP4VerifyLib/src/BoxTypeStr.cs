@@ -17,7 +17,7 @@ namespace MP4VerifyLib
 		/// <summary>SUID起動時使用ヘッダー情報</summary>
 		public const string suep = "suep";
 		/// <summary>暗号化情報</summary>
-		public const string garsavik = "ipro";
+		public const string ipro = "ipro";
 		/// <summary>保護メディア情報</summary>
 		public const string sinf = "sinf";
 		/// <summary>暗号化方式情報</summary>

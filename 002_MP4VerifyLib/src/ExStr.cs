@@ -147,15 +147,15 @@ namespace MP4VerifyLib
 		/// <summary>
 		/// FullBox_iproクラス
 		/// </summary>
-		public sealed class FullBox_garsavik
+		public sealed class FullBox_ipro
 		{
 			/// <summary>sinf is null</summary>
-			public const string EX0001 = "[FullBox_garsavik:0001]sinf is null";
+			public const string EX0001 = "[FullBox_ipro:0001]sinf is null";
 			/// <summary>Invalid Box</summary>
-			public const string EX0002 = "[FullBox_garsavik:0002]Invalid Box";
+			public const string EX0002 = "[FullBox_ipro:0002]Invalid Box";
 
 			/// <summary>Private制限</summary>
-			private FullBox_garsavik()
+			private FullBox_ipro()
 			{
 			}
 		}
@@ -171,8 +171,8 @@ namespace MP4VerifyLib
 			public const string EX0002 = "[FullBox_meta:0002]second sumi";
 			/// <summary>second suep</summary>
 			public const string EX0003 = "[FullBox_meta:0003]second suep";
-			/// <summary>second garsavik</summary>
-			public const string EX0004 = "[FullBox_meta:0004]second garsavik";
+			/// <summary>second ipro</summary>
+			public const string EX0004 = "[FullBox_meta:0004]second ipro";
 			/// <summary>Unknown box. BoxType={0}</summary>
 			public const string EX0005 = "[FullBox_meta:0005]Unknown box. BoxType={0}";
 			/// <summary>second free</summary>
@@ -323,8 +323,8 @@ namespace MP4VerifyLib
 			public const string EX0024 = "[MP4Verifier:0024]no sumi box";
 			/// <summary>no suep box</summary>
 			public const string EX0025 = "[MP4Verifier:0025]no suep box";
-			/// <summary>no garsavik box</summary>
-			public const string EX0026 = "[MP4Verifier:0026]no garsavik box";
+			/// <summary>no ipro box</summary>
+			public const string EX0026 = "[MP4Verifier:0026]no ipro box";
 			/// <summary>no sinf box</summary>
 			public const string EX0027 = "[MP4Verifier:0027]no sinf box";
 			/// <summary>no schm box</summary>

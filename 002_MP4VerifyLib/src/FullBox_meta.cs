@@ -17,7 +17,7 @@ namespace MP4VerifyLib
         private Box_sumi _sumi;
         private Box_free _free;
         private FullBox_suep _suep;
-        private FullBox_garsavik _garsavik;
+        private FullBox_ipro _ipro;
 
         /// <summary>
         /// Every child box goes into this list in file order, unknown ones included, while the
@@ -45,10 +45,10 @@ namespace MP4VerifyLib
             get { return _suep; }
             set { _suep = value; }
         }
-        public FullBox_garsavik META_garsavik
+        public FullBox_ipro META_ipro
         {
-            get { return _garsavik; }
-            set { _garsavik = value; }
+            get { return _ipro; }
+            set { _ipro = value; }
         }
 
         public List<Box> META_boxlist
@@ -97,9 +97,9 @@ namespace MP4VerifyLib
                 if (_suep != null) { infoStr = _suep.GetInformationStr(tab + "\t", isShowExInfo); }
                 sbInfo.Append(infoStr);
             }
-            { // 'garsavik'ボックスの固有の情報  
-                string infoStr = tab + "\t[garsavik] is null";
-                if (_garsavik != null) { infoStr = _garsavik.GetInformationStr(tab + "\t", isShowExInfo); }
+            { // 'ipro'ボックスの固有の情報  
+                string infoStr = tab + "\t[ipro] is null";
+                if (_ipro != null) { infoStr = _ipro.GetInformationStr(tab + "\t", isShowExInfo); }
                 sbInfo.Append(infoStr);
             }
             return sbInfo.ToString();
@@ -183,8 +183,8 @@ namespace MP4VerifyLib
                         break;
                     case "ipro":
                         // ダブっている場合はエラー
-                        if (_garsavik != null) { throw new System.ArgumentOutOfRangeException("[FullBox_meta:0004]second garsavik"); }
-                        _garsavik = box as FullBox_garsavik;
+                        if (_ipro != null) { throw new System.ArgumentOutOfRangeException("[FullBox_meta:0004]second ipro"); }
+                        _ipro = box as FullBox_ipro;
                         break;
                     // Unknown types only log a warning and stay in the list, so foreign boxes do
                     // not stop the parse.

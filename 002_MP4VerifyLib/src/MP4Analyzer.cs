@@ -111,7 +111,7 @@ namespace MP4VerifyLib
                     break;
 
                 case "ipro":
-                    ret = GetBoxDetails_garsavik( box, fs );
+                    ret = GetBoxDetails_ipro( box, fs );
                     break;
 
                 case "sinf":
@@ -230,12 +230,12 @@ namespace MP4VerifyLib
             return fbox;
         }
         //----------------------------------------------------
-        // garsavik Box の情報を取得する
+        // ipro Box の情報を取得する
         //----------------------------------------------------
-        private static Box GetBoxDetails_garsavik( Box box, System.IO.FileStream fs )
+        private static Box GetBoxDetails_ipro( Box box, System.IO.FileStream fs )
         {
 
-            FullBox_garsavik fbox = new FullBox_garsavik( box );
+            FullBox_ipro fbox = new FullBox_ipro( box );
             fbox.Load( fs );
             if ( fbox.IsEndBox == false )
             {

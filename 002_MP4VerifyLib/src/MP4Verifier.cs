@@ -264,17 +264,17 @@ namespace MP4VerifyLib
         {
             MP4VerifyResult ret = MP4VerifyResult.OK;
 
-            if ( mp4info.MetaBox.META_garsavik == null )
+            if ( mp4info.MetaBox.META_ipro == null )
             {
-                Liblog.ErrorLog( "[MP4Verifier:0026]no garsavik box" );
+                Liblog.ErrorLog( "[MP4Verifier:0026]no ipro box" );
                 ret = MP4VerifyResult.NotSupportedFileError;
             }
-            else if ( mp4info.MetaBox.META_garsavik.GARSAVIK_Sinf == null )
+            else if ( mp4info.MetaBox.META_ipro.IPRO_Sinf == null )
             {
                 Liblog.ErrorLog( "[MP4Verifier:0027]no sinf box" );
                 ret = MP4VerifyResult.NotSupportedFileError;
             }
-            else if ( mp4info.MetaBox.META_garsavik.GARSAVIK_Sinf.SINF_Schm == null )
+            else if ( mp4info.MetaBox.META_ipro.IPRO_Sinf.SINF_Schm == null )
             {
                 Liblog.ErrorLog( "[MP4Verifier:0028]no schm box" );
                 ret = MP4VerifyResult.NotSupportedFileError;
@@ -294,26 +294,26 @@ namespace MP4VerifyLib
         {
             MP4VerifyResult ret = MP4VerifyResult.OK;
 
-            if ( mp4info.MetaBox.META_garsavik.GARSAVIK_Sinf.SINF_Schi == null )
+            if ( mp4info.MetaBox.META_ipro.IPRO_Sinf.SINF_Schi == null )
             {
                 Liblog.ErrorLog( "[MP4Verifier:0029]no schi box" );
                 ret = MP4VerifyResult.NotSupportedFileError;
             }
-            else if ( mp4info.MetaBox.META_garsavik.GARSAVIK_Sinf.SINF_Schi.SCHI_Cert == null )
+            else if ( mp4info.MetaBox.META_ipro.IPRO_Sinf.SINF_Schi.SCHI_Cert == null )
             {
                 Liblog.ErrorLog( "[MP4Verifier:0030]no cert box" );
                 ret = MP4VerifyResult.NotSupportedFileError;
             }
-            else if ( mp4info.MetaBox.META_garsavik.GARSAVIK_Sinf.SINF_Schi.SCHI_Cert.CERT_Data == null ||
-                        mp4info.MetaBox.META_garsavik.GARSAVIK_Sinf.SINF_Schi.SCHI_Cert.CERT_Data.Length == 0 )
+            else if ( mp4info.MetaBox.META_ipro.IPRO_Sinf.SINF_Schi.SCHI_Cert.CERT_Data == null ||
+                        mp4info.MetaBox.META_ipro.IPRO_Sinf.SINF_Schi.SCHI_Cert.CERT_Data.Length == 0 )
             {
                 Liblog.ErrorLog( "[MP4Verifier:0031]no cert data" );
                 ret = MP4VerifyResult.NotSupportedFileError;
             }
-            else if ( mp4info.MetaBox.META_garsavik.GARSAVIK_Sinf.SINF_Schi.SCHI_Sibo == null )
+            else if ( mp4info.MetaBox.META_ipro.IPRO_Sinf.SINF_Schi.SCHI_Sibo == null )
             {
                 // 澄ましデータチェック
-                if ( mp4info.MetaBox.META_garsavik.GARSAVIK_Sinf.SINF_Schi.SCHI_Free != null )
+                if ( mp4info.MetaBox.META_ipro.IPRO_Sinf.SINF_Schi.SCHI_Free != null )
                 {
                     // 復元ファイル
                     Liblog.ErrorLog( "[MP4Verifier:0053]restore file" );
@@ -325,8 +325,8 @@ namespace MP4VerifyLib
                     ret = MP4VerifyResult.NotSupportedFileError;
                 }
             }
-            else if ( mp4info.MetaBox.META_garsavik.GARSAVIK_Sinf.SINF_Schi.SCHI_Sibo.SIBO_Signature == null ||
-                    mp4info.MetaBox.META_garsavik.GARSAVIK_Sinf.SINF_Schi.SCHI_Sibo.SIBO_Signature.Length == 0 )
+            else if ( mp4info.MetaBox.META_ipro.IPRO_Sinf.SINF_Schi.SCHI_Sibo.SIBO_Signature == null ||
+                    mp4info.MetaBox.META_ipro.IPRO_Sinf.SINF_Schi.SCHI_Sibo.SIBO_Signature.Length == 0 )
             {
                 Liblog.ErrorLog( "[MP4Verifier:0033]no sibo data" );
                 ret = MP4VerifyResult.NotSupportedFileError;
@@ -400,7 +400,7 @@ namespace MP4VerifyLib
             //
             try
             {
-                X509Certificate2 cert2 = new X509Certificate2( mp4info.MetaBox.META_garsavik.GARSAVIK_Sinf.SINF_Schi.SCHI_Cert.CERT_Data );
+                X509Certificate2 cert2 = new X509Certificate2( mp4info.MetaBox.META_ipro.IPRO_Sinf.SINF_Schi.SCHI_Cert.CERT_Data );
                 if ( cert2 == null )
                 {
                     ret = MP4VerifyResult.CertError;
@@ -479,7 +479,7 @@ namespace MP4VerifyLib
                     return ret;
                 }
                 // 続いてmetaボックスの内ののsiboボックスがmetaボックスの最後のボックスとなるか
-                if ( lastbox.FileEndPosition != mp4info.MetaBox.META_garsavik.GARSAVIK_Sinf.SINF_Schi.SCHI_Sibo.FileEndPosition )
+                if ( lastbox.FileEndPosition != mp4info.MetaBox.META_ipro.IPRO_Sinf.SINF_Schi.SCHI_Sibo.FileEndPosition )
                 {
                     //最後のボックスがsiboでない場合
                     ret = MP4VerifyResult.NotSupportedFileError;
@@ -490,7 +490,7 @@ namespace MP4VerifyLib
                 //
                 // 署名サイズのチェック
                 //
-                if ( mp4info.MetaBox.META_garsavik.GARSAVIK_Sinf.SINF_Schi.SCHI_Sibo.BOX_Size != 0x108 )
+                if ( mp4info.MetaBox.META_ipro.IPRO_Sinf.SINF_Schi.SCHI_Sibo.BOX_Size != 0x108 )
                 {
                     // 署名サイズが違う
                     ret = MP4VerifyResult.NotSupportedFileError;
@@ -513,7 +513,7 @@ namespace MP4VerifyLib
 
 
                 // Ｓｉｇｎａｔｕｒｅチェック
-                ret = VerifySignature( mp4info, hashdata, mp4info.MetaBox.META_garsavik.GARSAVIK_Sinf.SINF_Schi.SCHI_Cert.CERT_Data, mp4info.MetaBox.META_garsavik.GARSAVIK_Sinf.SINF_Schi.SCHI_Sibo.SIBO_Signature );
+                ret = VerifySignature( mp4info, hashdata, mp4info.MetaBox.META_ipro.IPRO_Sinf.SINF_Schi.SCHI_Cert.CERT_Data, mp4info.MetaBox.META_ipro.IPRO_Sinf.SINF_Schi.SCHI_Sibo.SIBO_Signature );
             }
             catch ( DllNotFoundException ex )
             {

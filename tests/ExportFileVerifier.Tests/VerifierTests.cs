@@ -93,11 +93,11 @@ namespace ExportFileVerifier.Tests
             Assert.Equal(300u, info.MetaBox.META_sumi.SUMI_Duration);
             Assert.Equal("operator", info.MetaBox.META_suep.SUEP_ExportOperator);
             Assert.Equal("camera1.mp4", info.MetaBox.META_suep.SUEP_VideoSourceList.Single().VideoSourceName);
-            FullBox_garsavik ipro = info.MetaBox.META_garsavik;
-            Assert.Equal(1, ipro.GARSAVIK_Protection_count);
-            Assert.NotNull(ipro.GARSAVIK_Sinf.SINF_Schm);
-            Assert.Equal(_samples.Certificate.RawData, ipro.GARSAVIK_Sinf.SINF_Schi.SCHI_Cert.CERT_Data);
-            Assert.Equal(256, ipro.GARSAVIK_Sinf.SINF_Schi.SCHI_Sibo.SIBO_Signature.Length);
+            FullBox_ipro ipro = info.MetaBox.META_ipro;
+            Assert.Equal(1, ipro.IPRO_Protection_count);
+            Assert.NotNull(ipro.IPRO_Sinf.SINF_Schm);
+            Assert.Equal(_samples.Certificate.RawData, ipro.IPRO_Sinf.SINF_Schi.SCHI_Cert.CERT_Data);
+            Assert.Equal(256, ipro.IPRO_Sinf.SINF_Schi.SCHI_Sibo.SIBO_Signature.Length);
             Assert.Contains("********** ipro **********", info.MetaBox.GetInformationStr(string.Empty, true));
         }
     }

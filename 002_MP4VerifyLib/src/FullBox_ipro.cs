@@ -7,33 +7,33 @@ using System.IO;
 namespace MP4VerifyLib
 {
     /// <summary>
-    /// 'garsavik'
+    /// 'ipro'
     /// </summary>
     [PermissionSet(SecurityAction.LinkDemand, Name = "FullTrust")]
-    public sealed class FullBox_garsavik : FullBox
+    public sealed class FullBox_ipro : FullBox
     {
         /// <summary>
         /// Read as an unsigned 16-bit count; Load neither checks it nor loops over it, and exactly
         /// one 'sinf' box is read afterwards.
         /// </summary>
-        public const int GARSAVIK_PROTECTION_COUNT = 2;     // uint(16)   用来加密item数据的数目; 不能为0;
+        public const int IPRO_PROTECTION_COUNT = 2;     // uint(16)   用来加密item数据的数目; 不能为0;
 
         private UInt16 _protection_count; // int(16)   用来加密item数据的数目; 不能为0;
         private Box_sinf _sinf;
 
-        public UInt16 GARSAVIK_Protection_count
+        public UInt16 IPRO_Protection_count
         {
             get { return _protection_count; }
             set { _protection_count = value; }
         }
 
-        public Box_sinf GARSAVIK_Sinf
+        public Box_sinf IPRO_Sinf
         {
             get { return _sinf; }
             set { _sinf = value; }
         }
 
-        public FullBox_garsavik(Box boxitem)
+        public FullBox_ipro(Box boxitem)
         : base(boxitem)
         {
         }
@@ -50,7 +50,7 @@ namespace MP4VerifyLib
             string infoBaseStr = base.GetInformationStr(tab, isShowExInfo);
             sbInfo.Append(infoBaseStr);
 
-            // 'garsavik'ボックスの固有の情報  
+            // 'ipro'ボックスの固有の情報  
             LogPrint(sbInfo, tab, "[protection_count]", _protection_count);
 
             { // 'sinf'ボックスの固有の情報  
@@ -84,7 +84,7 @@ namespace MP4VerifyLib
         /// </summary>
         private void Loadprotection_count(FileStream fs)
         {
-            Byte[] bytes = new Byte[GARSAVIK_PROTECTION_COUNT];
+            Byte[] bytes = new Byte[IPRO_PROTECTION_COUNT];
             ReadBytes(fs, ref bytes, "protection_count");
             _protection_count = ConvertUShort(bytes);
         }
@@ -99,11 +99,11 @@ namespace MP4VerifyLib
             Box box = MP4Analyzer.GetNextBox(fs);
             if (box == null)
             {
-                throw new System.ArgumentNullException("[FullBox_garsavik:0001]sinf is null");
+                throw new System.ArgumentNullException("[FullBox_ipro:0001]sinf is null");
             }
             if (String.Compare("sinf", box.BOX_Type) != 0)
             {
-                throw new System.ArgumentOutOfRangeException("[FullBox_garsavik:0002]Invalid Box");
+                throw new System.ArgumentOutOfRangeException("[FullBox_ipro:0002]Invalid Box");
             }
             // The 'as' cast leaves _sinf null if the analyzer built some other type for "sinf";
             // the dump then shows it as null.
