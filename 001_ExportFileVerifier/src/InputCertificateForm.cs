@@ -107,7 +107,7 @@ namespace ExportFileVerifier
                 }
                 catch (Exception ex)
                 {
-                    ExportFileVerifier.Log.ErrorLog(string.Format("[InputCertificateForm:0001]parse cert error. filename = {0}", filename));
+                    ExportFileVerifier.Log.ErrorLog(string.Format(ExStr.InputCertificateForm.EX0001, filename));
                     ExportFileVerifier.Log.DebugLog_Exception(ex);
                     MessageBox.Show(MultiLanguage.MSGBOX_0001, MultiLanguage.MSGBOX_0001_Caption, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
@@ -198,7 +198,7 @@ namespace ExportFileVerifier
             catch (Exception tSe)
             {
                 ExportFileVerifier.Log.DebugLog_Exception(tSe);
-                ExportFileVerifier.Log.ErrorLog("[InputCertificateForm:0002]cert information error.");
+                ExportFileVerifier.Log.ErrorLog(ExStr.InputCertificateForm.EX0002);
             }
         }
     }

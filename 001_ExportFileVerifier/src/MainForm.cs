@@ -270,7 +270,7 @@ namespace ExportFileVerifier
             }
             catch(Exception ex)
             {
-                Log.ErrorLog("[MainForm:0002]Search MP4 Error");
+                Log.ErrorLog(ExStr.MainForm.EX0002);
                 Log.DebugLog_Exception(ex);
             }
             ChangeOpenDirButton(true);
@@ -306,7 +306,7 @@ namespace ExportFileVerifier
             }
             catch (Exception ex)
             {
-                Log.ErrorLog("[MainForm:0003]Verify MP4 Error");
+                Log.ErrorLog(ExStr.MainForm.EX0003);
                 Log.DebugLog_Exception(ex);
             }
         }
@@ -323,7 +323,7 @@ namespace ExportFileVerifier
             }
             catch (Exception ex)
             {
-                Log.ErrorLog("[MainForm:0004]Open Help Error");
+                Log.ErrorLog(ExStr.MainForm.EX0004);
                 Log.DebugLog_Exception(ex);
             }
         }
@@ -338,7 +338,7 @@ namespace ExportFileVerifier
             catch (Exception ex)
             {
                 Log.DebugLog_Exception(ex);
-                Log.ErrorLog("[MainForm:0005]Register MP4 Error");
+                Log.ErrorLog(ExStr.MainForm.EX0005);
             }
         }
 
@@ -375,7 +375,7 @@ namespace ExportFileVerifier
             catch (Exception ex)
             {
                 Log.DebugLog_Exception(ex);
-                Log.ErrorLog("[MainForm:0006]Select Cert Error");
+                Log.ErrorLog(ExStr.MainForm.EX0006);
             }
             return ret;
         }
@@ -480,7 +480,7 @@ namespace ExportFileVerifier
             catch (Exception ex)
             {
                 Log.DebugLog_Exception(ex);
-                Log.ErrorLog("[MainForm:0009]Register MP4 Error");
+                Log.ErrorLog(ExStr.MainForm.EX0009);
             }
             return item;
         }
@@ -746,7 +746,7 @@ namespace ExportFileVerifier
                 // Column 2 holds the full file path, so a row needs at least 3 subitems.
                 if ((item == null) || (item.SubItems.Count <= 2))
                 {
-                    throw new ArgumentOutOfRangeException("[MainForm:0001]Invalid ListView Item");
+                    throw new ArgumentOutOfRangeException(ExStr.MainForm.EX0001);
                 }
                 string MP4Filename = item.SubItems[2].Text;
                 MP4VerifyResult verifyret = MP4VerifyResult.OK;
@@ -791,7 +791,7 @@ namespace ExportFileVerifier
                 ChangeListViewStatus(item, ListViewStatus.Error);
                 ret = false;
                 Log.DebugLog_Exception(ex);
-                Log.ErrorLog("[MainForm:0007]Verify Error");
+                Log.ErrorLog(ExStr.MainForm.EX0007);
             }
             return ret;
         }
@@ -839,7 +839,7 @@ namespace ExportFileVerifier
                 // not shown for a partial run.
                 this.isCancelVerify = true;
                 Log.DebugLog_Exception(ex);
-                Log.ErrorLog("[MainForm:0008]Verify Error");
+                Log.ErrorLog(ExStr.MainForm.EX0008);
             }
             // The summary shows only when the run was not cancelled. CheckCount includes the row
             // that was marked Canceled. For example, 10 targets with 2 failures gives "2 of 10".

@@ -71,7 +71,7 @@ namespace ExportFileVerifier
         {
             // Logging is enabled only when this file exists next to the executable. Without it,
             // the log output level, log directory and log file stay at their defaults.
-            string settingFile = Path.Combine(Application.StartupPath, "logsettings.xml");
+            string settingFile = Path.Combine(Application.StartupPath, LogSettings.LOG_SETTINGS_FILENAME);
             if (File.Exists(settingFile))
             {
                 LogSettings logSettings = new LogSettings();
@@ -90,7 +90,7 @@ namespace ExportFileVerifier
                 }
 
                 // ディレクトリ情報の作成
-                ExportFileVerifier.Log.LogDir = Path.Combine(Application.StartupPath, "LOG");
+                ExportFileVerifier.Log.LogDir = Path.Combine(Application.StartupPath, ExportFileVerifier.Log.LOG_DIR);
                 if (!Directory.Exists(ExportFileVerifier.Log.LogDir))
                 {
                     Directory.CreateDirectory(ExportFileVerifier.Log.LogDir);

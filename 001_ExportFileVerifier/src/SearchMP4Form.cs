@@ -98,14 +98,14 @@ namespace ExportFileVerifier
                 // Files reported before the cap was hit stay reported, but the dialog still ends
                 // with Cancel.
                 this._isCancel = true;
-                Log.InfoLog("[SearchMP4Form:0001]MaxMP4Files");
+                Log.InfoLog(ExStr.SearchMP4Form.EX0001);
 
                 MessageBox.Show(ex.Message, MultiLanguage.MSGBOX_0003_Caption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
             catch (Exception ex)
             {
                 this._isCancel = true;
-                Log.ErrorLog("[SearchMP4Form:0002]Unknown error has occuerd");
+                Log.ErrorLog(ExStr.SearchMP4Form.EX0002);
                 Log.DebugLog_Exception(ex);
             }
 
@@ -200,7 +200,7 @@ namespace ExportFileVerifier
             }
             catch(UnauthorizedAccessException ex)
             {
-                Log.WarnLog($"[SearchMP4Form:0003]Access error. dir = {dir}");
+                Log.WarnLog(string.Format(ExStr.SearchMP4Form.EX0003, dir));
                 Log.DebugLog_Exception(ex);
             }
         }
@@ -247,7 +247,7 @@ namespace ExportFileVerifier
                 }
                 catch (UnauthorizedAccessException ex)
                 {
-                    Log.WarnLog($"[SearchMP4Form:0004]Access error. dir = {dir}");
+                    Log.WarnLog(string.Format(ExStr.SearchMP4Form.EX0004, dir));
                     Log.DebugLog_Exception(ex);
                 }
             }

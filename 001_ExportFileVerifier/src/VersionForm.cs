@@ -76,12 +76,12 @@ namespace ExportFileVerifier
                 }
                 catch
                 {
-                    Log.ErrorLog("[VersionForm:0002]Start browser is failed");                  
+                    Log.ErrorLog(ExStr.VersionForm.EX0002);                  
                 }
             }
             else
             {
-                Log.FatalLog("[VersionForm:0001]NO Web URL");
+                Log.FatalLog(ExStr.VersionForm.EX0001);
             }
         }
     }

@@ -194,10 +194,10 @@ namespace MP4VerifyLib
 				LoadLargeSize( fs );
 			// 通常のsize判定
 			if( _size <= 0 )
-				throw new ArgumentOutOfRangeException( "[Box:0001]Invalid size data" );
+				throw new ArgumentOutOfRangeException( ExStr.Box.EX0001 );
 			// largesize判定
 			if( (_size == 1) && (_largesize == 0) )
-				throw new ArgumentOutOfRangeException( "[Box:0002]Invalid largesize data" );
+				throw new ArgumentOutOfRangeException( ExStr.Box.EX0002 );
 			// boxサイズ取得済み
 			_hasboxSize			= true;
 			// box終了位置調整
@@ -205,12 +205,12 @@ namespace MP4VerifyLib
 			// ストリーム位置チェック
 			if( _filereadposition <= _filestartposition )
 				throw new ArgumentOutOfRangeException(
-								"[Box:0003]Invalid readSize" );
+								ExStr.Box.EX0003 );
 			// 今まで読み込んだサイズ
 			ulong	readpossize = (ulong)(_filereadposition - _filestartposition);
 			// A size smaller than the header already read is invalid, e.g. size 4.
 			if( MaxBoxSize < readpossize )
-				throw new ArgumentOutOfRangeException( "[Box:0001]Invalid size data" );
+				throw new ArgumentOutOfRangeException( ExStr.Box.EX0001 );
 			// 残りはboxサイズチェック
 			_remainSize = MaxBoxSize - readpossize;
 			// UUIDフラグが立っていたら
@@ -650,11 +650,11 @@ namespace MP4VerifyLib
 		protected void ChkFileStream( FileStream fs )
 		{
 			if( fs == null )
-				throw new ArgumentNullException( "[Box:0004]fs is null" );
+				throw new ArgumentNullException( ExStr.Box.EX0004 );
 			if( (fs.CanRead == false) || (fs.Length == 0) )
-				throw new ArgumentOutOfRangeException( "[Box:0005]fs cant read" );
+				throw new ArgumentOutOfRangeException( ExStr.Box.EX0005 );
 			if( fs.Position == fs.Length )
-				throw new ArgumentOutOfRangeException( "[Box:0006]fs is ended" );
+				throw new ArgumentOutOfRangeException( ExStr.Box.EX0006 );
 		}
 		/// <summary>byte配列逆変換</summary>
 		/// <param name="barray">変換元byte配列</param>
@@ -677,16 +677,16 @@ namespace MP4VerifyLib
 		{
 			// サイズチェック
 			if( readSize <= 0 )
-				throw new ArgumentOutOfRangeException( "[Box:0007]invalid readSize" );
+				throw new ArgumentOutOfRangeException( ExStr.Box.EX0007 );
 			// Rejects a move that would overflow long or go past the end of the file before any
 			// state changes.
 			long	checkrange = _filereadposition + readSize;
 			// overflowチェック
 			if( checkrange < _filereadposition )
-				throw new ArgumentOutOfRangeException( "[Box:0008]fileendposition overflow" );
+				throw new ArgumentOutOfRangeException( ExStr.Box.EX0008 );
 			// ファイルサイズ越えチェック
 			if( checkrange > fs.Length )
-				throw new ArgumentOutOfRangeException( "[Box:0009]invalid readSize" );
+				throw new ArgumentOutOfRangeException( ExStr.Box.EX0009 );
 			// 読み込みポインタを移動
 			_filereadposition += readSize;
 			// box削除サイズ判定
@@ -695,7 +695,7 @@ namespace MP4VerifyLib
 				// Once the size is known, a read longer than what is left in the box is an error,
 				// and the remaining size never goes below zero.
 				if( _remainSize < (ulong)readSize )
-					throw new ArgumentOutOfRangeException( "[Box:0010]Invalid readSize" );
+					throw new ArgumentOutOfRangeException( ExStr.Box.EX0010 );
 				_remainSize -= (ulong)readSize;
 			}
 		}
@@ -714,22 +714,22 @@ namespace MP4VerifyLib
 			int	needreadsize= 0;
 			// ファイルストリーム判定
 			if( fs == null )
-				throw new ArgumentNullException( "[Box:0011]fs is null" );
+				throw new ArgumentNullException( ExStr.Box.EX0011 );
 			// バッファー判定
 			if( value == null )
 				throw new ArgumentNullException( string.Format(
-								"[Box:0012]{0} buffer is null", title ) );
+								ExStr.Box.EX0012, title ) );
 			// 指定boxが設定されていたら、それを読んでも大丈夫か判定
 			if( HasBoxSize == true )
 			{
 				// 終端に到達済みはダメ
 				if( RemainBoxSize == 0 )
 					throw new ArgumentNullException( string.Format(
-									"[Box:0013]{0} Readed max box size", title ) );
+									ExStr.Box.EX0013, title ) );
 				// boxの残りバイトサイズを超えたかどうか判定
 				if( RemainBoxSize < (ulong)value.Length )
 					throw new ArgumentOutOfRangeException( string.Format(
-									"[Box:0013]{0} Readed max box size", title ) );
+									ExStr.Box.EX0013, title ) );
 				else
 					needreadsize = value.Length;
 			}
@@ -739,11 +739,11 @@ namespace MP4VerifyLib
 			// A short read from the stream is treated as an error rather than retried.
 			if( readSize != needreadsize )
 				throw new ArgumentException( string.Format(
-								"[Box:0014]{0} error", title ) );
+								ExStr.Box.EX0014, title ) );
 
 			// ストリームを全て読み終わったら
 			if( readSize <= 0 )
-				throw new ArgumentOutOfRangeException( "[Box:0015]readSize error" );
+				throw new ArgumentOutOfRangeException( ExStr.Box.EX0015 );
 
 			// 読み込みサイズ増加
 			IncReadSize( readSize, fs );
@@ -771,7 +771,7 @@ namespace MP4VerifyLib
 			int			zeroIndex	= -1;
 			// ファイルストリーム判定
 			if( fs == null )
-				throw new ArgumentNullException( "[Box:0016]fs is null" );
+				throw new ArgumentNullException( ExStr.Box.EX0016 );
 			// 指定boxが設定されていたら、それを読んでも大丈夫か判定
 			if( HasBoxSize == true )
 			{
@@ -780,7 +780,7 @@ namespace MP4VerifyLib
 					return null;
 			}
 			else
-				throw new ArgumentOutOfRangeException( "[Box:0017]has no size" );
+				throw new ArgumentOutOfRangeException( ExStr.Box.EX0017 );
 			// box開始地点のストレージ現在地を記録
 			nowStreamPos= fs.Position;
 			// Reads up to 1024 bytes at a time until a NUL is found or the box's remaining bytes
@@ -794,11 +794,11 @@ namespace MP4VerifyLib
 				readSize = fs.Read( retByte, 0, readbuffsize );
 				if( readSize != readbuffsize )
 					throw new ArgumentException( string.Format(
-									"[Box:0018]{0} error", title ) );
+									ExStr.Box.EX0018, title ) );
 
 				// ストリームを全て読み終わったら
 				if( readSize <= 0 )
-					throw new ArgumentOutOfRangeException( "[Box:0019]readSize error" );
+					throw new ArgumentOutOfRangeException( ExStr.Box.EX0019 );
 
 				// \0が出るまで読む
 				zeroIndex = Array.IndexOf<byte>( retByte, zeroval );
@@ -838,7 +838,7 @@ namespace MP4VerifyLib
 			ushort	retData = 0;
 			if( (value == null) || (value.Length != 2) )
 				throw new ArgumentOutOfRangeException(
-					"[Box:0020][ushort] invalid byte array" );
+					ExStr.Box.EX0020 );
 			// Box fields are big-endian; reversing them suits BitConverter on a little-endian
 			// machine.
 			retData = System.BitConverter.ToUInt16( ReverseByteArray( value ), 0 );
@@ -852,7 +852,7 @@ namespace MP4VerifyLib
 			uint	retData = 0;
 			if( (value == null) || (value.Length != 4) )
 				throw new ArgumentOutOfRangeException(
-					"[Box:0021][uint] invalid byte array" );
+					ExStr.Box.EX0021 );
 			retData = System.BitConverter.ToUInt32( ReverseByteArray( value ), 0 );
 			return retData;
 		}
@@ -864,7 +864,7 @@ namespace MP4VerifyLib
 			ulong	retData = 0;
 			if( (value == null) || (value.Length != 8) )
 				throw new ArgumentOutOfRangeException(
-					"[Box:0022][ulong] invalid byte array" );
+					ExStr.Box.EX0022 );
 			retData = System.BitConverter.ToUInt64( ReverseByteArray( value ), 0 );
 			return retData;
 		}
@@ -876,7 +876,7 @@ namespace MP4VerifyLib
 			string	retData = string.Empty;
 			if( value == null )
 				throw new ArgumentOutOfRangeException(
-					"[Box:0023][string] invalid byte array" );
+					ExStr.Box.EX0023 );
 			retData = Encoding.ASCII.GetString( value, 0, count );
 			return retData;
 		}
@@ -888,7 +888,7 @@ namespace MP4VerifyLib
 			byte[]	retData = null;
 			if( value == null )
 				throw new ArgumentOutOfRangeException(
-					"[Box:0024][byte[]] invalid byte array" );
+					ExStr.Box.EX0024 );
 			retData = (byte[])value.Clone();
 			return retData;
 		}
@@ -900,7 +900,7 @@ namespace MP4VerifyLib
 			byte	retData = 0;
 			if( (value == null) || (value.Length != 1) )
 				throw new ArgumentOutOfRangeException(
-					"[Box:0025][byte] invalid byte array" );
+					ExStr.Box.EX0025 );
 			retData = value[0];
 			return retData;
 		}
@@ -912,7 +912,7 @@ namespace MP4VerifyLib
 			Guid	retData = Guid.Empty;
 			if( (value == null) || (value.Length != BOX_USETTYPE_LEN) )
 				throw new ArgumentOutOfRangeException(
-					"[Box:0026][Guid] invalid byte array" );
+					ExStr.Box.EX0026 );
 			// Guid's byte-array constructor treats the first three fields as little-endian, so the
 			// text form may differ from the raw byte order.
 			retData = new Guid( value );

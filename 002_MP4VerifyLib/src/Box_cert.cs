@@ -60,7 +60,7 @@ namespace MP4VerifyLib
 			// At least one byte of certificate data is required, unlike sibo, which accepts an
 			// empty payload.
 			if( RemainBoxSize == 0 )
-				throw new ArgumentOutOfRangeException( "[Box_cert:0001]no cert data" );
+				throw new ArgumentOutOfRangeException( ExStr.Box_cert.EX0001 );
 			// ファイル残量を超えるサイズは不正
 			if( (RemainBoxSize > (ulong)int.MaxValue) ||
 				(fs.Position > fs.Length) ||

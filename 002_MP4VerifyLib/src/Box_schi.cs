@@ -108,7 +108,7 @@ namespace MP4VerifyLib
 						// earlier one.
 						if( _cert != null )
 							throw new ArgumentOutOfRangeException(
-										"[Box_schi:0001]second cert" );
+										ExStr.Box_schi.EX0001 );
 						// as gives null when GetNextBox returned a plain Box for this type, and
 						// the slot then stays free for a later duplicate.
 						_cert = box as Box_cert;
@@ -116,7 +116,7 @@ namespace MP4VerifyLib
 					case BoxTypeStr.sibo:
 						if( _sibo != null )
 							throw new ArgumentOutOfRangeException(
-										"[Box_schi:0002]second sibo" );
+										ExStr.Box_schi.EX0002 );
 						_sibo = box as Box_sibo;
 						break;
 					case BoxTypeStr.free:
@@ -126,7 +126,7 @@ namespace MP4VerifyLib
 						// Unknown child types are only logged, though their size is still counted
 						// by the caller.
 						Liblog.WarnLog( string.Format(
-											"[Box_schi:0003]not supported box type = {0}", box.BOX_Type ) );
+											ExStr.Box_schi.EX0003, box.BOX_Type ) );
 						break;
 				}
 			}

@@ -100,7 +100,7 @@ namespace MP4VerifyLib
 						// schm and schi may each appear once; a duplicate throws.
 						if( _schm != null )
 							throw new ArgumentOutOfRangeException(
-										"[Box_sinf:0001]second schm" );
+										ExStr.Box_sinf.EX0001 );
 						// A cast that fails stores null, and the report then prints "[schm] is
 						// null".
 						_schm = box as FullBox_schm;
@@ -108,14 +108,14 @@ namespace MP4VerifyLib
 					case BoxTypeStr.schi:
 						if( _schi != null )
 							throw new ArgumentOutOfRangeException(
-										"[Box_sinf:0002]second schi" );
+										ExStr.Box_sinf.EX0002 );
 						_schi = box as Box_schi;
 						break;
 					default:
 						// Unknown children are logged and skipped, and their bytes still count
 						// toward this box.
 						Liblog.WarnLog( string.Format(
-											"[Box_sinf:0003]not supported box type = {0}", box.BOX_Type ) );
+											ExStr.Box_sinf.EX0003, box.BOX_Type ) );
 						break;
 				}
 			}

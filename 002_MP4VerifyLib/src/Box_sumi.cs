@@ -265,7 +265,7 @@ namespace MP4VerifyLib
 
             if (this._predecessortURISize <= 0)
             {
-                throw new System.ArgumentOutOfRangeException("[Box_sumi:0001]Invalid predecessortURISize");
+                throw new System.ArgumentOutOfRangeException(ExStr.Box_sumi.EX0001);
             }
 
 
@@ -284,7 +284,7 @@ namespace MP4VerifyLib
             // SUMI_SuccessorURISize を使用してファイルから 'SUMI_SuccessorURISize'byteを読み込む
             if (this._successorURISize <= 0)
             {
-                throw new System.ArgumentOutOfRangeException("[Box_sumi:0002]Invalid successorURISize");
+                throw new System.ArgumentOutOfRangeException(ExStr.Box_sumi.EX0002);
             }
 
             Byte[] bytes = new Byte[this._successorURISize];

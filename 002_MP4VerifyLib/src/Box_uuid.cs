@@ -252,7 +252,7 @@ namespace MP4VerifyLib
 			}
 			// The type is compared with ordinal-culture string compare, so the match is
 			// case-sensitive and must be exactly "psfm".
-			if (string.Compare("psfm", psfmitem.BOX_Type) != 0)
+			if (string.Compare(BoxTypeStr.psfm, psfmitem.BOX_Type) != 0)
 			{
 				//ex
 				throw new ArgumentOutOfRangeException(ExStr.OrgBox_uuid.EX0003);

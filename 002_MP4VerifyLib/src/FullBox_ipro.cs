@@ -99,11 +99,11 @@ namespace MP4VerifyLib
             Box box = MP4Analyzer.GetNextBox(fs);
             if (box == null)
             {
-                throw new System.ArgumentNullException("[FullBox_ipro:0001]sinf is null");
+                throw new System.ArgumentNullException(ExStr.FullBox_ipro.EX0001);
             }
-            if (String.Compare("sinf", box.BOX_Type) != 0)
+            if (String.Compare(BoxTypeStr.sinf, box.BOX_Type) != 0)
             {
-                throw new System.ArgumentOutOfRangeException("[FullBox_ipro:0002]Invalid Box");
+                throw new System.ArgumentOutOfRangeException(ExStr.FullBox_ipro.EX0002);
             }
             // The 'as' cast leaves _sinf null if the analyzer built some other type for "sinf";
             // the dump then shows it as null.

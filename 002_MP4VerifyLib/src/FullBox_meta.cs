@@ -161,35 +161,35 @@ namespace MP4VerifyLib
                 {
                     // Each known type may appear only once; a second one throws, which fails the
                     // whole 'meta' load.
-                    case "hdlr":
+                    case BoxTypeStr.hdlr:
                         // ダブっている場合はエラー
-                        if (_hdlr != null) { throw new System.ArgumentOutOfRangeException("[FullBox_meta:0001]second hdlr"); }
+                        if (_hdlr != null) { throw new System.ArgumentOutOfRangeException(ExStr.FullBox_meta.EX0001); }
                         _hdlr = box as FullBox_hdlr;
                         break;
-                    case "sumi":
+                    case BoxTypeStr.sumi:
                         // ダブっている場合はエラー
-                        if (_sumi != null) { throw new System.ArgumentOutOfRangeException("[FullBox_meta:0002]second sumi"); }
+                        if (_sumi != null) { throw new System.ArgumentOutOfRangeException(ExStr.FullBox_meta.EX0002); }
                         _sumi = box as Box_sumi;
                         break;
-                    case "free":
+                    case BoxTypeStr.free:
                         // ダブっている場合はエラー
-                        if (_free != null) { throw new System.ArgumentOutOfRangeException("[FullBox_meta:0006]second free"); }
+                        if (_free != null) { throw new System.ArgumentOutOfRangeException(ExStr.FullBox_meta.EX0006); }
                         _free = box as Box_free;
                         break;
-                    case "suep":
+                    case BoxTypeStr.suep:
                         // ダブっている場合はエラー
-                        if (_suep != null) { throw new System.ArgumentOutOfRangeException("[FullBox_meta:0003]second suep"); }
+                        if (_suep != null) { throw new System.ArgumentOutOfRangeException(ExStr.FullBox_meta.EX0003); }
                         _suep = box as FullBox_suep;
                         break;
-                    case "ipro":
+                    case BoxTypeStr.ipro:
                         // ダブっている場合はエラー
-                        if (_ipro != null) { throw new System.ArgumentOutOfRangeException("[FullBox_meta:0004]second ipro"); }
+                        if (_ipro != null) { throw new System.ArgumentOutOfRangeException(ExStr.FullBox_meta.EX0004); }
                         _ipro = box as FullBox_ipro;
                         break;
                     // Unknown types only log a warning and stay in the list, so foreign boxes do
                     // not stop the parse.
                     default:
-                        Liblog.WarnLog(string.Format("[FullBox_meta:0005]Unknown box. BoxType={0}", box.BOX_Type));
+                        Liblog.WarnLog(string.Format(ExStr.FullBox_meta.EX0005, box.BOX_Type));
                         break;
                 }
             }

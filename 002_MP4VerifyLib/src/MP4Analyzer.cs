@@ -26,7 +26,7 @@ namespace MP4VerifyLib
             if ( string.IsNullOrEmpty( mp4filename ) == true ||
                     System.IO.File.Exists( mp4filename ) == false )
             {
-                throw new ArgumentOutOfRangeException( "[MP4Analyzer:0001]Invalid mp4 file path" );
+                throw new ArgumentOutOfRangeException( ExStr.MP4Analyzer.EX0001 );
             }
 
             //----------------------------------------------------
@@ -85,64 +85,64 @@ namespace MP4VerifyLib
 
             if ( fs == null || box == null || string.IsNullOrEmpty( box.BOX_Type ) )
             {
-                Liblog.FatalLog( "[MP4Analyzer:0002]Invalid args" );
-                throw new ArgumentOutOfRangeException( "[MP4Analyzer:0002]Invalid args" );
+                Liblog.FatalLog( ExStr.MP4Analyzer.EX0002 );
+                throw new ArgumentOutOfRangeException( ExStr.MP4Analyzer.EX0002 );
             }
 
-            Liblog.DebugLog( string.Format( "[MP4Analyzer:0003]Box Type = {0}", box.BOX_Type ) );
+            Liblog.DebugLog( string.Format( ExStr.MP4Analyzer.EX0003, box.BOX_Type ) );
 
             // Skip
             switch ( box.BOX_Type )
             {
-                case "meta":
+                case BoxTypeStr.meta:
                     ret = GetBoxDetails_meta( box, fs );
                     break;
 
-                case "hdlr":
+                case BoxTypeStr.hdlr:
                     ret = GetBoxDetails_hdlr( box, fs );
                     break;
 
-                case "sumi":
+                case BoxTypeStr.sumi:
                     ret = GetBoxDetails_sumi( box, fs );
                     break;
 
-                case "suep":
+                case BoxTypeStr.suep:
                     ret = GetBoxDetails_suep( box, fs );
                     break;
 
-                case "ipro":
+                case BoxTypeStr.ipro:
                     ret = GetBoxDetails_ipro( box, fs );
                     break;
 
-                case "sinf":
+                case BoxTypeStr.sinf:
                     ret = GetBoxDetails_sinf( box, fs );
                     break;
 
-                case "schm":
+                case BoxTypeStr.schm:
                     ret = GetBoxDetails_schm( box, fs );
                     break;
 
-                case "schi":
+                case BoxTypeStr.schi:
                     ret = GetBoxDetails_schi( box, fs );
                     break;
 
-                case "cert":
+                case BoxTypeStr.cert:
                     ret = GetBoxDetails_cert( box, fs );
                     break;
 
-                case "sibo":
+                case BoxTypeStr.sibo:
                     ret = GetBoxDetails_sibo( box, fs );
                     break;
 
-                case "uuid":
+                case BoxTypeStr.uuid:
                     ret = GetBoxDetails_uuid( box, fs );
                     break;
 
-                case "psfm":
+                case BoxTypeStr.psfm:
                     ret = GetBoxDetails_psfm( box, fs );
                     break;
 
-                case "free":
+                case BoxTypeStr.free:
                     ret = GetBoxDetails_free( box, fs );
                     break;
 

@@ -88,17 +88,17 @@ namespace MP4VerifyLib
             {
                 switch ( box.BOX_Type )
                 {
-                    case "meta":
+                    case BoxTypeStr.meta:
                         if ( _metabox != null )
                         {
-                            throw new ArgumentOutOfRangeException( "[MP4Info:0001]second meta" );
+                            throw new ArgumentOutOfRangeException( ExStr.MP4Info.EX0001 );
                         }
                         _metabox = box as FullBox_meta;
                         break;
-                    case "uuid":
+                    case BoxTypeStr.uuid:
                         if ( _uuidbox != null )
                         {
-                            throw new ArgumentOutOfRangeException( "[MP4Info:0002]second uuid" );
+                            throw new ArgumentOutOfRangeException( ExStr.MP4Info.EX0002 );
                         }
                         _uuidbox = box as OrgBox_uuid;
                         break;

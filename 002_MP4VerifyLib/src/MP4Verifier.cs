@@ -89,7 +89,7 @@ namespace MP4VerifyLib
                 _diccert.Clear();
             }
 
-            Liblog.DebugLog( "[MP4Verifier:0012]certinfo is cleared" );
+            Liblog.DebugLog( ExStr.MP4Verifier.EX0012 );
         }
 
         //----------------------------------------------------
@@ -99,21 +99,21 @@ namespace MP4VerifyLib
         {
             if ( certinfo == null )
             {
-                Liblog.FatalLog( "[MP4Verifier:0001]certinfo is null" );
-                throw new ArgumentNullException( "[MP4Verifier:0001]certinfo is null" );
+                Liblog.FatalLog( ExStr.MP4Verifier.EX0001 );
+                throw new ArgumentNullException( ExStr.MP4Verifier.EX0001 );
             }
 
             if ( _diccert.ContainsKey( certinfo.Thumbprint ) == false )
             {
                 // 存在しない場合は登録
                 _diccert.Add( certinfo.Thumbprint, certinfo );
-                string msg = string.Format( "[MP4Verifier:0011]certinfo is registered. Thumbprint:{0}", certinfo.Thumbprint );
+                string msg = string.Format( ExStr.MP4Verifier.EX0011, certinfo.Thumbprint );
                 Liblog.InfoLog( msg );
             }
             else
             {
                 // 警告
-                Liblog.WarnLog( "[MP4Verifier:0010]certinfo is already registered" );
+                Liblog.WarnLog( ExStr.MP4Verifier.EX0010 );
             }
         }
 
@@ -124,14 +124,14 @@ namespace MP4VerifyLib
         {
             MP4VerifyResult resultcode = MP4VerifyResult.OK;
 
-            Liblog.InfoLog( string.Format( "[MP4Verifier:0050]Start Verify. filename = {0}", mp4filepath ) );
+            Liblog.InfoLog( string.Format( ExStr.MP4Verifier.EX0050, mp4filepath ) );
 
             // 引数チェック
             if ( string.IsNullOrEmpty( mp4filepath ) == true ||
                     System.IO.File.Exists( mp4filepath ) == false )
             {
-                Liblog.ErrorLog( "[MP4Verifier:0002]invalid mp4 file path" );
-                throw new ArgumentOutOfRangeException( "[MP4Verifier:0002]invalid mp4 file path" );
+                Liblog.ErrorLog( ExStr.MP4Verifier.EX0002 );
+                throw new ArgumentOutOfRangeException( ExStr.MP4Verifier.EX0002 );
             }
 
             // ＭＰ４情報取得
@@ -140,11 +140,11 @@ namespace MP4VerifyLib
             {
                 mp4info = MP4Analyzer.AnalyzeMP4( mp4filepath );
 
-                Liblog.DebugLog( "[MP4Verifier:0014]parse MP4 is success." );
+                Liblog.DebugLog( ExStr.MP4Verifier.EX0014 );
             }
             catch ( Exception ex )
             {
-                Liblog.ErrorLog( "[MP4Verifier:0013]parse MP4 is failed." );
+                Liblog.ErrorLog( ExStr.MP4Verifier.EX0013 );
 
                 Liblog.DebugLog_Exception( ex );
 
@@ -165,7 +165,7 @@ namespace MP4VerifyLib
 
                 if ( resultcode != MP4VerifyResult.OK )
                 {
-                    Liblog.ErrorLog( "[MP4Verifier:0015]Check Support Error." );
+                    Liblog.ErrorLog( ExStr.MP4Verifier.EX0015 );
                 }
                 else
                 {
@@ -176,7 +176,7 @@ namespace MP4VerifyLib
 
                     if ( resultcode != MP4VerifyResult.OK )
                     {
-                        Liblog.ErrorLog( "[MP4Verifier:0016]Check Cert Error." );
+                        Liblog.ErrorLog( ExStr.MP4Verifier.EX0016 );
                     }
                     else
                     {
@@ -186,13 +186,13 @@ namespace MP4VerifyLib
                         resultcode = CheckSignature( mp4info );
                         if ( resultcode != MP4VerifyResult.OK )
                         {
-                            Liblog.ErrorLog( "[MP4Verifier:0017]Check Signature Error." );
+                            Liblog.ErrorLog( ExStr.MP4Verifier.EX0017 );
                         }
                     }
                 }
             }
 
-            Liblog.InfoLog( string.Format( "[MP4Verifier:0051]End Verify. ret = {0}{1}", resultcode.ToString(),Environment.NewLine ) );
+            Liblog.InfoLog( string.Format( ExStr.MP4Verifier.EX0051, resultcode.ToString(),Environment.NewLine ) );
 
             return resultcode;
         }
@@ -207,17 +207,17 @@ namespace MP4VerifyLib
 
             if ( mp4info.Uuidbox == null || mp4info.Uuidbox.UUID_Psfm == null || mp4info.Uuidbox.UUID_Psfm.PSFM_Fileattr == null )
             {
-                Liblog.ErrorLog( "[MP4Verifier:0019]no uuid box" );
+                Liblog.ErrorLog( ExStr.MP4Verifier.EX0019 );
                 ret = MP4VerifyResult.NotSupportedFileError;
             }
             else if ( mp4info.Uuidbox.UUID_Psfm.PSFM_Fileattr.Restore_status == 0x01 )
             {
-                Liblog.ErrorLog( "[MP4Verifier:0021]restored file" );
+                Liblog.ErrorLog( ExStr.MP4Verifier.EX0021 );
                 ret = MP4VerifyResult.RestoredFileError;
             }
             else if ( mp4info.Uuidbox.UUID_Psfm.PSFM_Fileattr.Watermark != 0x02 )
             {
-                Liblog.ErrorLog( "[MP4Verifier:0020]no integritycheck flag" );
+                Liblog.ErrorLog( ExStr.MP4Verifier.EX0020 );
                 ret = MP4VerifyResult.NotSupportedFileError;
             }
 
@@ -232,22 +232,22 @@ namespace MP4VerifyLib
 
             if ( mp4info.MetaBox == null )
             {
-                Liblog.ErrorLog( "[MP4Verifier:0022]no meta box" );
+                Liblog.ErrorLog( ExStr.MP4Verifier.EX0022 );
                 ret = MP4VerifyResult.NotSupportedFileError;
             }
             else if ( mp4info.MetaBox.META_hdlr == null )
             {
-                Liblog.ErrorLog( "[MP4Verifier:0023]no hdlr box" );
+                Liblog.ErrorLog( ExStr.MP4Verifier.EX0023 );
                 ret = MP4VerifyResult.NotSupportedFileError;
             }
             else if ( mp4info.MetaBox.META_sumi == null )
             {
-                Liblog.ErrorLog( "[MP4Verifier:0024]no sumi box" );
+                Liblog.ErrorLog( ExStr.MP4Verifier.EX0024 );
                 ret = MP4VerifyResult.NotSupportedFileError;
             }
             else if ( mp4info.MetaBox.META_suep == null )
             {
-                Liblog.ErrorLog( "[MP4Verifier:0025]no suep box" );
+                Liblog.ErrorLog( ExStr.MP4Verifier.EX0025 );
                 ret = MP4VerifyResult.NotSupportedFileError;
             }
             else
@@ -266,17 +266,17 @@ namespace MP4VerifyLib
 
             if ( mp4info.MetaBox.META_ipro == null )
             {
-                Liblog.ErrorLog( "[MP4Verifier:0026]no ipro box" );
+                Liblog.ErrorLog( ExStr.MP4Verifier.EX0026 );
                 ret = MP4VerifyResult.NotSupportedFileError;
             }
             else if ( mp4info.MetaBox.META_ipro.IPRO_Sinf == null )
             {
-                Liblog.ErrorLog( "[MP4Verifier:0027]no sinf box" );
+                Liblog.ErrorLog( ExStr.MP4Verifier.EX0027 );
                 ret = MP4VerifyResult.NotSupportedFileError;
             }
             else if ( mp4info.MetaBox.META_ipro.IPRO_Sinf.SINF_Schm == null )
             {
-                Liblog.ErrorLog( "[MP4Verifier:0028]no schm box" );
+                Liblog.ErrorLog( ExStr.MP4Verifier.EX0028 );
                 ret = MP4VerifyResult.NotSupportedFileError;
             }
             else
@@ -296,18 +296,18 @@ namespace MP4VerifyLib
 
             if ( mp4info.MetaBox.META_ipro.IPRO_Sinf.SINF_Schi == null )
             {
-                Liblog.ErrorLog( "[MP4Verifier:0029]no schi box" );
+                Liblog.ErrorLog( ExStr.MP4Verifier.EX0029 );
                 ret = MP4VerifyResult.NotSupportedFileError;
             }
             else if ( mp4info.MetaBox.META_ipro.IPRO_Sinf.SINF_Schi.SCHI_Cert == null )
             {
-                Liblog.ErrorLog( "[MP4Verifier:0030]no cert box" );
+                Liblog.ErrorLog( ExStr.MP4Verifier.EX0030 );
                 ret = MP4VerifyResult.NotSupportedFileError;
             }
             else if ( mp4info.MetaBox.META_ipro.IPRO_Sinf.SINF_Schi.SCHI_Cert.CERT_Data == null ||
                         mp4info.MetaBox.META_ipro.IPRO_Sinf.SINF_Schi.SCHI_Cert.CERT_Data.Length == 0 )
             {
-                Liblog.ErrorLog( "[MP4Verifier:0031]no cert data" );
+                Liblog.ErrorLog( ExStr.MP4Verifier.EX0031 );
                 ret = MP4VerifyResult.NotSupportedFileError;
             }
             else if ( mp4info.MetaBox.META_ipro.IPRO_Sinf.SINF_Schi.SCHI_Sibo == null )
@@ -316,19 +316,19 @@ namespace MP4VerifyLib
                 if ( mp4info.MetaBox.META_ipro.IPRO_Sinf.SINF_Schi.SCHI_Free != null )
                 {
                     // 復元ファイル
-                    Liblog.ErrorLog( "[MP4Verifier:0053]restore file" );
+                    Liblog.ErrorLog( ExStr.MP4Verifier.EX0053 );
                     ret = MP4VerifyResult.RestoredFileError;
                 }
                 else
                 {
-                    Liblog.ErrorLog( "[MP4Verifier:0032]no sibo box" );
+                    Liblog.ErrorLog( ExStr.MP4Verifier.EX0032 );
                     ret = MP4VerifyResult.NotSupportedFileError;
                 }
             }
             else if ( mp4info.MetaBox.META_ipro.IPRO_Sinf.SINF_Schi.SCHI_Sibo.SIBO_Signature == null ||
                     mp4info.MetaBox.META_ipro.IPRO_Sinf.SINF_Schi.SCHI_Sibo.SIBO_Signature.Length == 0 )
             {
-                Liblog.ErrorLog( "[MP4Verifier:0033]no sibo data" );
+                Liblog.ErrorLog( ExStr.MP4Verifier.EX0033 );
                 ret = MP4VerifyResult.NotSupportedFileError;
             }
             else
@@ -347,7 +347,7 @@ namespace MP4VerifyLib
 
             if ( mp4info == null )
             {
-                Liblog.ErrorLog( "[MP4Verifier:0018]mp4info is null" );
+                Liblog.ErrorLog( ExStr.MP4Verifier.EX0018 );
                 ret = MP4VerifyResult.NotSupportedFileError;
             }
             else
@@ -381,7 +381,7 @@ namespace MP4VerifyLib
             if ( _isVerifyCert == false )
             {
                 // チェックしない
-                Liblog.DebugLog( "[MP4Verifier:0034]no chk cert" );
+                Liblog.DebugLog( ExStr.MP4Verifier.EX0034 );
                 return ret;
             }
 
@@ -390,8 +390,8 @@ namespace MP4VerifyLib
             //
             if ( _diccert == null || _diccert.Count == 0 )
             {
-                Liblog.FatalLog( "[MP4Verifier:0003]Invalid Certificate Store" );
-                throw new ArgumentNullException( "[MP4Verifier:0003]Invalid Certificate Store" );
+                Liblog.FatalLog( ExStr.MP4Verifier.EX0003 );
+                throw new ArgumentNullException( ExStr.MP4Verifier.EX0003 );
             }
 
 
@@ -404,7 +404,7 @@ namespace MP4VerifyLib
                 if ( cert2 == null )
                 {
                     ret = MP4VerifyResult.CertError;
-                    Liblog.FatalLog( "[MP4Verifier:0036]cert is null" );
+                    Liblog.FatalLog( ExStr.MP4Verifier.EX0036 );
                     return ret;
                 }
 
@@ -420,7 +420,7 @@ namespace MP4VerifyLib
                     if ( nret != 0 )
                     {
                         ret = MP4VerifyResult.CertError;
-                        Liblog.ErrorLog( "[MP4Verifier:0038]Subject error" );
+                        Liblog.ErrorLog( ExStr.MP4Verifier.EX0038 );
                         return ret;
                     }
                     else
@@ -429,7 +429,7 @@ namespace MP4VerifyLib
                         if ( nret != 0 )
                         {
                             ret = MP4VerifyResult.CertError;
-                            Liblog.ErrorLog( "[MP4Verifier:0039]Issuer error" );
+                            Liblog.ErrorLog( ExStr.MP4Verifier.EX0039 );
                             return ret;
                         }
                         else
@@ -442,14 +442,14 @@ namespace MP4VerifyLib
                 else
                 {
                     ret = MP4VerifyResult.CertError;
-                    Liblog.ErrorLog( "[MP4Verifier:0037]Thumbprint error" );
+                    Liblog.ErrorLog( ExStr.MP4Verifier.EX0037 );
                     return ret;
                 }
 
             }
             catch ( Exception ex )
             {
-                Liblog.ErrorLog( "[MP4Verifier:0035]parse cert is failed" );
+                Liblog.ErrorLog( ExStr.MP4Verifier.EX0035 );
                 Liblog.DebugLog_Exception( ex );
                 ret = MP4VerifyResult.CertError;
                 return ret;
@@ -471,11 +471,11 @@ namespace MP4VerifyLib
                 // 最後にあるべきボックスが存在するか
                 //
                 Box lastbox = mp4info.BoxList[mp4info.BoxList.Count - 1];
-                if ( lastbox.BOX_Type != "meta" )
+                if ( lastbox.BOX_Type != BoxTypeStr.meta )
                 {
                     //最後のボックスがmetaでない場合
                     ret = MP4VerifyResult.NotSupportedFileError;
-                    Liblog.ErrorLog( "[MP4Verifier:0041]meta box is not last Box" );
+                    Liblog.ErrorLog( ExStr.MP4Verifier.EX0041 );
                     return ret;
                 }
                 // 続いてmetaボックスの内ののsiboボックスがmetaボックスの最後のボックスとなるか
@@ -483,7 +483,7 @@ namespace MP4VerifyLib
                 {
                     //最後のボックスがsiboでない場合
                     ret = MP4VerifyResult.NotSupportedFileError;
-                    Liblog.ErrorLog( "[MP4Verifier:0042]sibo box is not last Box" );
+                    Liblog.ErrorLog( ExStr.MP4Verifier.EX0042 );
                     return ret;
                 }
 
@@ -494,7 +494,7 @@ namespace MP4VerifyLib
                 {
                     // 署名サイズが違う
                     ret = MP4VerifyResult.NotSupportedFileError;
-                    Liblog.ErrorLog( "[MP4Verifier:0043]signature data is not 256 bytes" );
+                    Liblog.ErrorLog( ExStr.MP4Verifier.EX0043 );
                     return ret;
                 }
 
@@ -507,7 +507,7 @@ namespace MP4VerifyLib
                 if ( hashdata == null )
                 {
                     ret = MP4VerifyResult.UnknownError;
-                    Liblog.ErrorLog( "[MP4Verifier:0044]get hash error" );
+                    Liblog.ErrorLog( ExStr.MP4Verifier.EX0044 );
                     return ret;
                 }
 
@@ -518,13 +518,13 @@ namespace MP4VerifyLib
             catch ( DllNotFoundException ex )
             {
                 // Dllがいない
-                Liblog.FatalLog( "[MP4Verifier:0052]No Dll" );
+                Liblog.FatalLog( ExStr.MP4Verifier.EX0052 );
                 Liblog.DebugLog_Exception( ex );
                 ret = MP4VerifyResult.UnknownError;
             }
             catch ( Exception ex )
             {
-                Liblog.ErrorLog( "[MP4Verifier:0040]chk signature is failed" );
+                Liblog.ErrorLog( ExStr.MP4Verifier.EX0040 );
                 Liblog.DebugLog_Exception( ex );
                 ret = MP4VerifyResult.SignError;
             }
@@ -554,16 +554,16 @@ namespace MP4VerifyLib
             mp4filename = mp4info.FileName;
             if ( System.IO.File.Exists( mp4filename ) == false )
             {
-                Liblog.ErrorLog( "[MP4Verifier:0004]No MP4 File" );
-                throw new ArgumentNullException( "[MP4Verifier:0004]No MP4 File" );
+                Liblog.ErrorLog( ExStr.MP4Verifier.EX0004 );
+                throw new ArgumentNullException( ExStr.MP4Verifier.EX0004 );
             }
 
             // 初期化
             rtn = ALPSWrapper.s_sha256_init( ref crypto );
             if ( rtn != 0 )
             {
-                Liblog.FatalLog( "[MP4Verifier:0005]hash init error" );
-                throw new ArgumentOutOfRangeException( "[MP4Verifier:0005]hash init error" );
+                Liblog.FatalLog( ExStr.MP4Verifier.EX0005 );
+                throw new ArgumentOutOfRangeException( ExStr.MP4Verifier.EX0005 );
             }
 
             using ( System.IO.FileStream fs = new System.IO.FileStream( mp4filename, System.IO.FileMode.Open, System.IO.FileAccess.Read ) )
@@ -582,8 +582,8 @@ namespace MP4VerifyLib
                     readlen = fs.Read( indatabuf, 0, bufsize );
                     if ( readlen <= 0 )
                     {
-                        Liblog.FatalLog( "[MP4Verifier:0006]invalid readSize" );
-                        throw new ArgumentOutOfRangeException( "[MP4Verifier:0006]invalid readSize" );
+                        Liblog.FatalLog( ExStr.MP4Verifier.EX0006 );
+                        throw new ArgumentOutOfRangeException( ExStr.MP4Verifier.EX0006 );
                     }
                     fsize -= readlen;
                     inputlen += readlen;
@@ -591,8 +591,8 @@ namespace MP4VerifyLib
                     rtn = ALPSWrapper.s_sha256_update( ref crypto, indatabuf, (uint)( readlen ) );
                     if ( rtn != 0 )
                     {
-                        Liblog.FatalLog( "[MP4Verifier:0007]update hash error" );
-                        throw new ArgumentOutOfRangeException( "[MP4Verifier:0007]update hash error" );
+                        Liblog.FatalLog( ExStr.MP4Verifier.EX0007 );
+                        throw new ArgumentOutOfRangeException( ExStr.MP4Verifier.EX0007 );
                     }
                 } while ( ( fsize > 256 ) && ( fsize > 256 ) );
 
@@ -602,16 +602,16 @@ namespace MP4VerifyLib
                 rtn = ALPSWrapper.s_sha256_update( ref crypto, bufzero, (uint)bufzero.Length );
                 if ( rtn != 0 )
                 {
-                    Liblog.FatalLog( "[MP4Verifier:0008]update last hash error" );
-                    throw new ArgumentOutOfRangeException( "[MP4Verifier:0008]update last hash error" );
+                    Liblog.FatalLog( ExStr.MP4Verifier.EX0008 );
+                    throw new ArgumentOutOfRangeException( ExStr.MP4Verifier.EX0008 );
                 }
 
                 hashdata = new byte[32];
                 rtn = ALPSWrapper.s_sha256_final( ref crypto, hashdata );
                 if ( rtn != 0 )
                 {
-                    Liblog.FatalLog( "[MP4Verifier:0009]final hash error" );
-                    throw new ArgumentOutOfRangeException( "[MP4Verifier:0009]final hash error" );
+                    Liblog.FatalLog( ExStr.MP4Verifier.EX0009 );
+                    throw new ArgumentOutOfRangeException( ExStr.MP4Verifier.EX0009 );
                 }
             }
 
@@ -630,7 +630,7 @@ namespace MP4VerifyLib
             if ( hashdata == null || certdata == null || signdata == null )
             {
                 ret = MP4VerifyResult.SignError;
-                Liblog.FatalLog( "[MP4Verifier:0046]Invalid Args" );
+                Liblog.FatalLog( ExStr.MP4Verifier.EX0046 );
                 return ret;
             }
 
@@ -640,7 +640,7 @@ namespace MP4VerifyLib
             {
                 // 公開鍵取得失敗
                 ret = MP4VerifyResult.UnknownError;
-                Liblog.FatalLog( "[MP4Verifier:0047]get cert information error" );
+                Liblog.FatalLog( ExStr.MP4Verifier.EX0047 );
                 return ret;
             }
 
@@ -655,11 +655,11 @@ namespace MP4VerifyLib
                     break;
                 case -1:
                     ret = MP4VerifyResult.UnknownError;
-                    Liblog.FatalLog( "[MP4Verifier:0048]verify error" );
+                    Liblog.FatalLog( ExStr.MP4Verifier.EX0048 );
                     break;
                 default:
                     ret = MP4VerifyResult.SignError;
-                    Liblog.ErrorLog( "[MP4Verifier:0049]Integrity check error" );
+                    Liblog.ErrorLog( ExStr.MP4Verifier.EX0049 );
                     break;
             }
 
