@@ -490,7 +490,7 @@ namespace MP4VerifyLib
 					while( readtotalcnt > 0 )
 					{
 						// 最大サイズ以上は残り
-						if( readtotalcnt < 0x10 )
+						if( readtotalcnt < BOX_USETTYPE_LEN )
 							datalen = (int)readtotalcnt;
 
 						// n文字単位でHEX変換して、ハイフン付きの文字列に変換

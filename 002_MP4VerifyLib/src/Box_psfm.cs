@@ -89,15 +89,15 @@ namespace MP4VerifyLib
 					if (item.ID == 0) {
 						psfm_MetaFileAttr datafileattr = item as psfm_MetaFileAttr;
 						if (datafileattr != null) {
-							LogPrint (sb, tab2, "[file_version]", (ushort)(datafileattr.File_version));
-							LogPrint (sb, tab2, "[extention_flag]", (ushort)(datafileattr.Extention_flag));
+							LogPrint (sb, tab2, "[file_version]", datafileattr.File_version);
+							LogPrint (sb, tab2, "[extention_flag]", datafileattr.Extention_flag);
 							LogPrint (sb, tab2, "[reserved]", datafileattr.Reserved);
 							LogPrint (sb, tab2, "[timescale]", datafileattr.Timescale);
 							LogPrint (sb, tab2, "[duration]", datafileattr.Duration);
-							LogPrint (sb, tab2, "[record_period]", (ushort)(datafileattr.Record_period));
-							LogPrint (sb, tab2, "[encryption]", (ushort)(datafileattr.Encryption));
-							LogPrint (sb, tab2, "[watermark]", (ushort)(datafileattr.Watermark));
-							LogPrint (sb, tab2, "[restore_status]", (ushort)(datafileattr.Restore_status));
+							LogPrint (sb, tab2, "[record_period]", datafileattr.Record_period);
+							LogPrint (sb, tab2, "[encryption]", datafileattr.Encryption);
+							LogPrint (sb, tab2, "[watermark]", datafileattr.Watermark);
+							LogPrint (sb, tab2, "[restore_status]", datafileattr.Restore_status);
 							LogPrint (sb, tab2, "[reserved2]", datafileattr.Reserved2);
 							LogPrint (sb, tab2, "[num_track]", datafileattr.Num_track);
 						} else {

@@ -99,8 +99,8 @@ namespace MP4VerifyLib
 				foreach (uuid_event_logItem item in _eventloglist)
 				{
 					LogPrint (sb, tab+"\t", "[event_time]", item.Event_time);
-					LogPrint (sb, tab+"\t", "[trigger_id]", (ushort)(item.Trigger_id));
-					LogPrint (sb, tab+"\t", "[filler]", (ushort)(item.Filler));
+					LogPrint (sb, tab+"\t", "[trigger_id]", item.Trigger_id);
+					LogPrint (sb, tab+"\t", "[filler]", item.Filler);
 					LogPrint (sb, tab+"\t", "[alarm_id]", item.Alarm_id);
 				}
 			}
@@ -153,7 +153,7 @@ namespace MP4VerifyLib
 				// A string that used all 16 bytes or more leaves no valid skip. For example,
 				// reading 17 bytes gives a skip of -1, which is rejected here, as is any result
 				// outside 1 to 15.
-				if (skipsize <= 0 || skipsize >= 16)
+				if (skipsize <= 0 || skipsize >= UUID_PRODUCT_NUM)
 				{
 					throw new ArgumentOutOfRangeException(ExStr.OrgBox_uuid.EX0001);
 				}

@@ -69,7 +69,7 @@ namespace MP4VerifyLib
 
             // 'fullBox'の固有の情報            
 
-            LogPrint(sbInfo, tab, "[version]", (UInt16)this._version);
+            LogPrint(sbInfo, tab, "[version]", this._version);
             LogPrint(sbInfo, tab, "[flags]", this._flags);
 
             return sbInfo.ToString();

@@ -197,9 +197,8 @@ namespace MP4VerifyLib
 
             LogPrint(sbInfo, tab, "[ExportOperator]", _exportOperator);
 
-            // The count is widened before printing; it is printed as read and is not checked
-            // against the list length.
-            LogPrint(sbInfo, tab, "[video_count]", (UInt16)_video_count);
+            // The count is printed as read and is not checked against the list length.
+            LogPrint(sbInfo, tab, "[video_count]", _video_count);
             if (_videoSourceList != null)
             {
                 foreach (var item in _videoSourceList)
@@ -212,7 +211,7 @@ namespace MP4VerifyLib
                 }
             }
 
-            LogPrint(sbInfo, tab, "[audio_count]", (UInt16)_audio_count);
+            LogPrint(sbInfo, tab, "[audio_count]", _audio_count);
             if (_audioSourceList != null)
             {
                 foreach (var item in _audioSourceList)
@@ -279,9 +278,7 @@ namespace MP4VerifyLib
         /// </summary>
         private void LoadExportUnitTime(FileStream fs)
         {
-            // The eight-byte width matches SUEP_EXPORTUNITTIME, though that constant is not used
-            // here.
-            Byte[] bytes = new Byte[8];
+            Byte[] bytes = new Byte[SUEP_EXPORTUNITTIME];
             ReadBytes(fs, ref bytes, "ExportUnitTime");
             _exportUnitTime = ConvertULong(bytes);
         }

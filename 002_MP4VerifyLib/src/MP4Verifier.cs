@@ -594,7 +594,7 @@ namespace MP4VerifyLib
                         Liblog.FatalLog( ExStr.MP4Verifier.EX0007 );
                         throw new ArgumentOutOfRangeException( ExStr.MP4Verifier.EX0007 );
                     }
-                } while ( ( fsize > 256 ) && ( fsize > 256 ) );
+                } while ( fsize > 256 );
 
 
                 // 最後の署名分の256バイトはnullとして算出する
@@ -606,7 +606,7 @@ namespace MP4VerifyLib
                     throw new ArgumentOutOfRangeException( ExStr.MP4Verifier.EX0008 );
                 }
 
-                hashdata = new byte[32];
+                hashdata = new byte[(int)ALPSWrapper.ALPS_SHA2Const.S_SHA256HashSize];
                 rtn = ALPSWrapper.s_sha256_final( ref crypto, hashdata );
                 if ( rtn != 0 )
                 {
