@@ -165,7 +165,7 @@ namespace ExportFileVerifier
                 string[] endstr = { MultiLanguage.InputCertificateForm_NotAfter, cert.NotAfter.ToString() };
                 string[] fingerprintstr = { MultiLanguage.InputCertificateForm_Thumbprint, cert.Thumbprint };
 
-                MethodInvoker o = () =>
+                MethodInvoker method = () =>
                     {
                         // Clearing first means each call replaces the six rows instead of adding
                         // more.
@@ -188,11 +188,11 @@ namespace ExportFileVerifier
                 // only be changed on the thread that created the control.
                 if (this.InvokeRequired)
                 {
-                    this.Invoke(o);
+                    this.Invoke(method);
                 }
                 else
                 {
-                    o();
+                    method();
                 }
             }
             catch (Exception tSe)

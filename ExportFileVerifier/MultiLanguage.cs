@@ -87,15 +87,16 @@ namespace ExportFileVerifier
         public static void LoadWords()
         {
             Assembly myAssembly = Assembly.GetExecutingAssembly();
-            // Throws a NullReferenceException later at tAs1.Title if the assembly has no
-            // AssemblyTitleAttribute. The same applies to tAs2 and AssemblyCopyrightAttribute.
-            AssemblyTitleAttribute tAs1 = (AssemblyTitleAttribute)Attribute.GetCustomAttribute(myAssembly, typeof(AssemblyTitleAttribute));
-            AssemblyCopyrightAttribute tAs2 = (AssemblyCopyrightAttribute)Attribute.GetCustomAttribute(System.Reflection.Assembly.GetExecutingAssembly(), typeof(AssemblyCopyrightAttribute));
+            // Throws a NullReferenceException later at tTitleAttr.Title if the assembly has no
+            // AssemblyTitleAttribute. The same applies to tCopyrightAttr and
+            // AssemblyCopyrightAttribute.
+            AssemblyTitleAttribute tTitleAttr = (AssemblyTitleAttribute)Attribute.GetCustomAttribute(myAssembly, typeof(AssemblyTitleAttribute));
+            AssemblyCopyrightAttribute tCopyrightAttr = (AssemblyCopyrightAttribute)Attribute.GetCustomAttribute(System.Reflection.Assembly.GetExecutingAssembly(), typeof(AssemblyCopyrightAttribute));
 
             None = Properties.Resources.None;
             // The main window title comes from the assembly title, not from resources, so it stays
             // the same in every language.
-            MainForm_Title = tAs1.Title;
+            MainForm_Title = tTitleAttr.Title;
             MainForm_Button_OpenDir = Properties.Resources.MainForm_Button_OpenDir;
             MainForm_Button_Verify = Properties.Resources.MainForm_Button_Verify;
             MainForm_Button_CancelVerify = Properties.Resources.MainForm_Button_CancelVerify;
@@ -121,10 +122,10 @@ namespace ExportFileVerifier
             OpenFileDialog_Filter = Properties.Resources.OpenFileDialog_Filter;
             // The version window title embeds the assembly title through {0} in its resource
             // format.
-            VersionForm_Title = string.Format(Properties.Resources.VersionForm_Title, tAs1.Title);
+            VersionForm_Title = string.Format(Properties.Resources.VersionForm_Title, tTitleAttr.Title);
             VersionForm_Version = Properties.Resources.VersionForm_Version;
             VersionForm_LinkLabel_WebPage = Properties.Resources.VersionForm_LinkLabel_WebPage;
-            VersionForm_Copyright = tAs2.Copyright;
+            VersionForm_Copyright = tCopyrightAttr.Copyright;
             VersionForm_Button_OK = Properties.Resources.VersionForm_Button_OK;
             MSGBOX_0001 = Properties.Resources.MSGBOX_0001;
             MSGBOX_0002 = Properties.Resources.MSGBOX_0002;
